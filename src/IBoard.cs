@@ -1,0 +1,7 @@
+/// <summary>
+/// Board contract for writing and reading one text value.
+/// </summary>
+interface IBoard{
+    void SetText(string str);
+    string GetText();
+}

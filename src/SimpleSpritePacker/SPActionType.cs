@@ -1,0 +1,12 @@
+/*
+ * Serializable packer editor actions: add a sprite or remove one.
+ */
+namespace SimpleSpritePacker
+{
+    [System.Serializable]
+    public enum SPActionType
+    {
+        Sprite_Add,
+        Sprite_Remove
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Transition styles: none, fade, slide or overlap.
+/// </summary>
+public enum Style
+{
+    None, Fade, Slide, Overlap
+}

@@ -1,0 +1,11 @@
+/*
+ * The WebSocket FIN bit: 0 means more fragments follow, and 1 marks the final frame.
+ */
+using Dortario.Utils.Logger;
+
+namespace WebSocketSharp {
+  internal enum Fin : byte {
+    More  = 0x0,
+    Final = 0x1
+  }
+}

@@ -1,0 +1,11 @@
+/*
+ * The value of a WebSocket reserved header bit: off or on.
+ */
+using Dortario.Utils.Logger;
+
+namespace WebSocketSharp {
+  internal enum Rsv : byte {
+    Off = 0x0,
+    On  = 0x1,
+  }
+}
