@@ -1,8 +1,6 @@
 /*
  * Three content modes: logo enabled, back enabled, or disabled.
  */
-using DG.Tweening;
-
 public enum Content
 {
     EnableLogo,

@@ -281,6 +281,13 @@ public class GameAPI : MonoBehaviour, IRequest, IResponseSuccess, IResponseFail
 
     public void LoadAppConfig()
     {
+        Loom.QueueOnMainThread(() =>
+        {
+            _juliet.Request
+            .Common()
+            .SetURL(_route.ReadUrl(APIPath.AppConfig),MethodType.GET)
+            .Send(OnGetConfig,OnRequestFailed);
+        });
     }
     
     public void LoadUserStampUWR(string exeId,Action<string> SuccessCallback=null, Action<string>FailCallback=null)
@@ -360,6 +367,7 @@ public class GameAPI : MonoBehaviour, IRequest, IResponseSuccess, IResponseFail
     
     public void Logout()
     {
+        User.DeleteProfile();
         OnLogout();
     }
 

@@ -22,7 +22,7 @@ public class GameController : GameAPI, IBaseGame
     private void OnApplicationQuit()
     {
         JulietLogger.Info(TAG, "Application Close");
-        if (SocketIOManager.Instance.ws != null && SocketIOManager.Instance.ws.IsConnected)
+        if (SocketIOManager.Instance.ws != null && SocketIOManager.Instance.ws.IsAlive)
         {
             SocketIOManager.Instance.ws.Close();
         }

@@ -8,6 +8,12 @@ public class Round
 {
 	public int id_round;
 	public string status;
+	public int id;
+	public string color;
+	public string startDate;
+	public string endDate;
+	[System.NonSerialized]
+	public System.DateTime startDateFormated;
     public Round()
     {
 

@@ -15,6 +15,7 @@ public class SlideshowTypeA: MonoBehaviour {
 	public RectTransform contentRect;
 	public RectTransform dotRect;
 	public GameObject dotPref;
+	public GameObject newsPref;
 	#endregion
 
 	#region    Private Variables
@@ -42,6 +43,49 @@ public class SlideshowTypeA: MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		_instance = this;
+	}
+
+	public void SetContent(NewsObjs newsObjs) {
+		StopAllCoroutines();
+		ClearContent();
+		for (int i = 0; i < newsObjs.news.Count; i++) {
+			News news = newsObjs.news[i];
+			GameObject slide = Instantiate(newsPref, contentRect.transform, false);
+			slide.GetComponent<RectTransform>().anchoredPosition = new Vector2(contentRect.rect.width * i, 0);
+			slide.GetComponent<Button>().onClick.AddListener(() => UIController.Instance.OnClickNewsDetail(news));
+			StartCoroutine(LoadImage(news.image_url, slide.GetComponent<RawImage>()));
+			newsPositions.Add(contentRect.rect.width * i);
+		}
+		CreateDots();
+		StartCoroutine(RunContent());
+	}
+
+	void ClearContent() {
+		// Detached first, since Destroy only takes effect after the frame and CreateDots counts
+		// the children.
+		List<Transform> children = new List<Transform>();
+		foreach (Transform child in contentRect.transform) {
+			children.Add(child);
+		}
+		foreach (Image dot in dots) {
+			children.Add(dot.transform);
+		}
+		foreach (Transform child in children) {
+			child.SetParent(null);
+			Destroy(child.gameObject);
+		}
+		dots.Clear();
+		newsPositions.Clear();
+		newsIndex = 0;
+		maxNews = 0;
+		contentRect.anchoredPosition = Vector2.zero;
+		dotPref.SetActive(true);
+	}
+
+	IEnumerator LoadImage(string url, RawImage image) {
+		var www = new WWW(url);
+		yield return www;
+		image.texture = www.texture;
 	}
 
 	void CreateDots() {

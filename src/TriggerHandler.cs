@@ -1,5 +1,5 @@
 /*
- * Routes pointer events on this object to the nearest parent SlideshowController. A press pauses
+ * Routes pointer events on this object to the nearest parent SlideshowTypeA. A press pauses
  * auto-advance and records the start x, a drag moves the content, and a release resumes.
  */
 using UnityEngine.EventSystems;
@@ -8,16 +8,16 @@ public class TriggerHandler : EventTrigger {
 	#region    Override Event Trigger
 	public override void OnPointerDown (PointerEventData data)
 	{
-		GetComponentInParent<SlideshowController> ().ChangeState (true);
-		GetComponentInParent<SlideshowController> ().SetStartingDrag (data.position.x);
+		GetComponentInParent<SlideshowTypeA> ().ChangeState (true);
+		GetComponentInParent<SlideshowTypeA> ().SetStartingDrag (data.position.x);
 	}
 	public override void OnPointerUp (PointerEventData data)
 	{
-		GetComponentInParent<SlideshowController> ().ChangeState (false);
+		GetComponentInParent<SlideshowTypeA> ().ChangeState (false);
 	}
 	public override void OnDrag (PointerEventData data)
 	{
-		GetComponentInParent<SlideshowController> ().UpdateContentPosition (data.position.x);
+		GetComponentInParent<SlideshowTypeA> ().UpdateContentPosition (data.position.x);
 	}
 	#endregion
 }

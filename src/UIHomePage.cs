@@ -21,7 +21,7 @@ public class UIHomePage : Page {
     }
     public void CreateNews(NewsObjs response) {
         JulietLogger.Info("TAG", "CreateNews ");
-        GetComponentInChildren<SlideshowController>().SetContent(response);
+        GetComponentInChildren<SlideshowTypeA>().SetContent(response);
 
         StartCoroutine(LoadImage(Credential.BANNER_BINGO));
         StartCoroutine(LoadImageStamp(Credential.BANNER_STAMP));

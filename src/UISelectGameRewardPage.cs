@@ -1,0 +1,6 @@
+/*
+ * The reward game-selection page; nothing calls it beyond finding it.
+ */
+public class UISelectGameRewardPage : Page
+{
+}
