@@ -171,7 +171,7 @@ public class GameAPI : MonoBehaviour, IRequest, IResponseSuccess, IResponseFail
         {
             _juliet.Request
                 .Common()
-                .SetURL(_route.ReadUrl(APIPath.UpdateBoard),MethodType.PUT,roundId, game, exeId)
+                .SetURL(_route.ReadUrl(APIPath.UpdateBoard),MethodType.PATCH,roundId, game, exeId)
                 .Send(SuccessCallback,FailCallback ?? OnRequestFailed);
         });
     }

@@ -5,6 +5,7 @@
 using System;
 using System.IO;
 using System.Net.Http;
+using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using UnityEngine;
 using UnityEngine.UI;
@@ -35,14 +36,15 @@ public abstract class AppTest : IDisposable
     protected void StartServer(string dataFile = null)
     {
         Server = EventServerApp.Create(ServerUrl, dataFile);
-        Server.StartAsync().GetAwaiter().GetResult();
+        Task.Run(() => Server.StartAsync()).GetAwaiter().GetResult();
     }
 
     protected void StopServer()
     {
         if (Server == null)
             return;
-        Server.StopAsync().GetAwaiter().GetResult();
+        // Off the main thread: its SynchronizationContext runs only inside Engine.Tick.
+        Task.Run(() => Server.StopAsync()).GetAwaiter().GetResult();
         ((IDisposable)Server).Dispose();
         Server = null;
     }

@@ -513,6 +513,9 @@ public static class EventServerApp
                 round.start = Started.AddMinutes(round.startMinutes);
                 round.end = round.endMinutes.HasValue ? Started.AddMinutes(round.endMinutes.Value) : null;
             }
+            foreach (var c in Data.itemcodes)
+                Redeemed.Add(new RedeemedCode { exeId = c.exeId, item = Data.items.First(i => i.id == c.item_id), code = c.code,
+                    redeemAt = DateTime.Parse(c.redeem_at, CultureInfo.InvariantCulture) });
         }
 
         public UserData FindUser(string exeId) => Data.users.FirstOrDefault(u => u.exeId == exeId);
@@ -632,6 +635,7 @@ public static class EventServerApp
         public List<RoundData> rounds { get; set; } = new();
         public List<NewsData> news { get; set; } = new();
         public List<StampData> stamps { get; set; } = new();
+        public List<ItemCodeData> itemcodes { get; set; } = new();
     }
 
     class UserData { public string exeId { get; set; } public string password { get; set; } }
@@ -668,7 +672,7 @@ public static class EventServerApp
     {
         public int id { get; set; }
         public string color { get; set; }
-        public int startMinutes { get; set; }
+        public double startMinutes { get; set; }
         public int? endMinutes { get; set; }
         public DateTime start;
         public DateTime? end;
@@ -684,4 +688,7 @@ public static class EventServerApp
     }
 
     class StampData { public string exeId { get; set; } public int event_id { get; set; } public int booth_id { get; set; } }
+
+    // A code redeemed before the server started (optional in the data file): redeem_at "yyyy-MM-dd HH:mm:ss", local time.
+    class ItemCodeData { public string exeId { get; set; } public int item_id { get; set; } public string code { get; set; } public string redeem_at { get; set; } }
 }

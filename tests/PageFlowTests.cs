@@ -1,0 +1,84 @@
+/*
+ * Issue 2: a small scene through the first commit's own page code on the engine stand-in.
+ */
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class PageFlowTests : IDisposable
+{
+    public PageFlowTests()
+    {
+        Engine.Reset();
+    }
+
+    public void Dispose()
+    {
+        Engine.Reset();
+    }
+
+    static T NewPage<T>(GameObject parent, string name, float alpha) where T : Page
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        go.AddComponent<CanvasGroup>().alpha = alpha;
+        return go.AddComponent<T>();
+    }
+
+    static float Alpha(Page page)
+    {
+        return page.GetComponent<CanvasGroup>().alpha;
+    }
+
+    [Fact]
+    public void SwitchingPagesFadesTheFirstOutAndTheSecondInOverFrames()
+    {
+        var canvas = new GameObject("Canvas");
+        var controller = canvas.AddComponent<PageController>();
+        var first = NewPage<Page>(canvas, "First", 1);
+        var second = NewPage<Page>(canvas, "Second", 0);
+        Engine.Tick(0.02f);
+        controller.CurrentPage = first;
+
+        controller.SwitchPage(second);
+        Engine.Tick(0.05f);
+
+        Assert.InRange(Alpha(first), 0.1f, 0.9f);
+        Assert.InRange(Alpha(second), 0.1f, 0.9f);
+        Engine.Wait(0.5f);
+        Assert.Equal(0f, Alpha(first));
+        Assert.Equal(1f, Alpha(second));
+        Assert.True(second.GetComponent<CanvasGroup>().blocksRaycasts);
+        Assert.False(first.GetComponent<CanvasGroup>().blocksRaycasts);
+        Assert.Same(second, controller.CurrentPage);
+    }
+
+    [Fact]
+    public void PopupConfirmRunsTheAlertCallbackOnce()
+    {
+        var canvas = new GameObject("Canvas");
+        var popup = NewPage<Popup>(canvas, "Popup", 0);
+        var title = new GameObject("Title").AddComponent<Text>();
+        var single = new GameObject("Single");
+        var multiple = new GameObject("Multiple");
+        typeof(Popup).GetField("title", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(popup, title);
+        typeof(Popup).GetField("single", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(popup, single);
+        typeof(Popup).GetField("multiple", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(popup, multiple);
+        Engine.Tick(0.02f);
+        int calls = 0;
+
+        popup.Alert(PopupStatus.Single, "message", () => calls++);
+        Engine.Wait(0.3f);
+        Assert.Equal(1f, Alpha(popup));
+        Assert.Equal("message", title.text);
+        Assert.True(single.activeSelf);
+        Assert.False(multiple.activeSelf);
+
+        popup.OnClickConfirmButton();
+        popup.OnClickConfirmButton();
+        Engine.Wait(0.3f);
+        Assert.Equal(1, calls);
+        Assert.Equal(0f, Alpha(popup));
+    }
+}

@@ -1,0 +1,115 @@
+/*
+ * Issue 3: the rules the jobs rest on: the saved profile and its expiry, the per-round bingo
+ * flags, the diamond and answer rules, the routes built from the settings, and a failed request
+ * reaching the listener as a ResponseMessage with its status.
+ */
+using System;
+using System.Collections.Generic;
+using Juliet;
+using UnityEngine;
+using Xunit;
+
+public class RulesTests : AppTest
+{
+    [Fact]
+    public void SavedProfileSurvivesARestartAndExpiresAfterExpiresIn()
+    {
+        Credential.SaveProfile("1001", new ResponseLogin { access_token = "access", refresh_token = "refresh", expires_in = 3600 });
+        Credential.SaveIsAlive(1);
+        Engine.Reset();
+
+        User.InitUser();
+        User.LoadProfile();
+        Assert.True(Credential.IsAlive);
+        Assert.Equal("1001", User.Profile.ExeId);
+        Assert.Equal("access", User.Profile.AccessToken);
+        Assert.Equal("refresh", User.Profile.RefreshToken);
+        Assert.InRange((Convert.ToDateTime(User.Profile.Expire) - DateTime.Now).TotalSeconds, 3590, 3601);
+
+        User.DeleteProfile();
+        Engine.Reset();
+        User.LoadProfile();
+        Assert.False(Credential.IsAlive);
+        Assert.True(string.IsNullOrEmpty(User.Profile.AccessToken));
+    }
+
+    [Fact]
+    public void BingoFlagsAndMarksArePerPlayerRoundAndBoard()
+    {
+        Credential.SaveProfile("1001", new ResponseLogin { expires_in = 60 });
+        Credential.SaveBingoHasSelectBoard(1, 1);
+        Credential.SaveBingoHasSelectedGame(1, 1);
+        Credential.SaveItemSelectBingo(1, 7, 0, 1);
+        Credential.SetIsSendBingoData(1, true);
+        Engine.Reset();
+
+        Assert.Equal(1, Credential.GetBingoHasSelectBoard(1));
+        Assert.Equal(1, Credential.GetBingoHasSelectedGame(1));
+        Assert.Equal(1, Credential.GetItemSelectBingo(1, 7, 0));
+        Assert.True(Credential.IsSendBingoData(1));
+        Assert.Equal(0, Credential.GetBingoHasSelectBoard(2));
+        Assert.Equal(0, Credential.GetItemSelectBingo(1, 7, 1));
+        Assert.Equal(0, Credential.GetItemSelectBingo(2, 7, 0));
+
+        Credential.SaveProfile("1002", new ResponseLogin { expires_in = 60 });
+        Assert.Equal(0, Credential.GetBingoHasSelectedGame(1));
+        Assert.False(Credential.IsSendBingoData(1));
+    }
+
+    [Fact]
+    public void DiamondNeedsEveryDiamondTileAnsweredAndAnswersAreDrawnNumbers()
+    {
+        var board = new UserAndServerBoard { DrawedNumbers = new ResponseDrawedNumbers { data = new List<int>() } };
+        Assert.False(board.IsServerStart);
+        board.DrawedNumbers.data.Add(12);
+        Assert.True(board.IsServerStart);
+        Assert.True(board.CheckAnswer(12));
+        Assert.False(board.CheckAnswer(13));
+
+        var items = new List<UIBingoItem>();
+        for (int i = 0; i < 25; i++)
+            items.Add(new GameObject("Tile" + i).AddComponent<UIBingoItem>());
+        foreach (int index in new[] { 2, 6, 8, 10, 14, 16, 18 })
+            items[index].isAnswer = true;
+        items[12].isAnswer = true;
+        Assert.False(board.IsDiamond(items));
+        items[22].isAnswer = true;
+        Assert.True(board.IsDiamond(items));
+    }
+
+    [Fact]
+    public void RoutesAreBuiltFromTheShippedSettings()
+    {
+        new GameObject("GameController").AddComponent<GameController>();
+        var settings = ServerSettings.Load();
+        var route = GameCreator.CreateGameAPI(TypeGame.Bingo);
+        var reserve = new MainRoutes();
+
+        Assert.Equal(settings.api + "auth/login", route.ReadUrl(APIPath.Login));
+        Assert.Equal(settings.api + settings.version + "/rounds/3/games/2/players/1001",
+            string.Format(route.ReadUrl(APIPath.CreateBoard), 3, 2, "1001"));
+        Assert.Equal(settings.api + settings.version + "/server/appconfig", route.ReadUrl(APIPath.AppConfig));
+        Assert.Equal(settings.reserve + "events/1/games", reserve.ReadUrlReserve(APIPath.GetAllGamesByEvent) + 1 + "/games");
+        Assert.Equal(settings.reserve + "gachapon", reserve.ReadUrlReserve(APIPath.GetGachaCodeRedeem));
+    }
+
+    [Fact]
+    public void AFailedRequestReachesTheListenerAsAResponseMessageWithItsStatus()
+    {
+        StartApp();
+        ResponseMessage failure = null;
+        GameController.Instance.RequestFailCallback += response => failure = response;
+
+        GameController.Instance.LoadRoundUWR();
+        Assert.True(WaitFor(() => failure != null));
+        Assert.Equal(StatusCode.UNAUTHORIZED, failure.Status);
+        Assert.False(string.IsNullOrEmpty(failure.Message));
+        Assert.True(WaitFor(() => PopupText == "ไอดีหมดอายุการใช้งาน กรุณาเข้าสู่ระบบใหม่อีกครั้ง"));
+
+        failure = null;
+        StopServer();
+        GameController.Instance.LoadRoundUWR();
+        Assert.True(WaitFor(() => failure != null, 15));
+        Assert.Equal(StatusCode.NETWORK_FAIL, failure.Status);
+    }
+}
