@@ -42,6 +42,7 @@ public class Page : MonoBehaviour
     {
         //Flow
         on = true;
+        off = false; // a close still pending (reopening the current page) must not win
         canvas.blocksRaycasts = true;
     }
 
