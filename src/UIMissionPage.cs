@@ -4,7 +4,6 @@
  */
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 public class UIMissionPage : Page
 {
@@ -18,16 +17,6 @@ public class UIMissionPage : Page
 
     public void InitMissionContent(List<Booth> booths, List<UserStamp> stamps)
     {
-        foreach (Transform child in content.transform)
-        {
-            Destroy(child.gameObject);
-        }
-        foreach (Booth booth in booths)
-        {
-            GameObject row = Util.AddChild(content, rowPrefab);
-            row.GetComponentInChildren<Text>().text = booth.name;
-            bool isDone = stamps.Exists(stamp => stamp.booth_id == booth.id);
-            row.GetComponent<Image>().sprite = isDone ? doneSprite : notDoneSprite;
-        }
+        UIStampPage.ShowBooths(content, rowPrefab, booths, stamps, doneSprite, notDoneSprite);
     }
 }

@@ -18,16 +18,25 @@ public class UIStampPage : Page
 
     public void init(List<Booth> booths, List<UserStamp> stamps)
     {
+        ShowBooths(content, slotPrefab, booths, stamps, stampedSprite, emptySprite);
+    }
+
+    /// <summary>
+    /// One cell per booth under content, named after the booth, with the done sprite where the
+    /// player has that booth's stamp. The mission page lists its rows the same way.
+    /// </summary>
+    public static void ShowBooths(GameObject content, GameObject cellPrefab, List<Booth> booths, List<UserStamp> stamps, Sprite doneSprite, Sprite notDoneSprite)
+    {
         foreach (Transform child in content.transform)
         {
             Destroy(child.gameObject);
         }
         foreach (Booth booth in booths)
         {
-            GameObject slot = Util.AddChild(content, slotPrefab);
-            slot.GetComponentInChildren<Text>().text = booth.name;
-            bool isStamped = stamps.Exists(stamp => stamp.booth_id == booth.id);
-            slot.GetComponent<Image>().sprite = isStamped ? stampedSprite : emptySprite;
+            GameObject cell = Util.AddChild(content, cellPrefab);
+            cell.GetComponentInChildren<Text>().text = booth.name;
+            bool isDone = stamps.Exists(stamp => stamp.booth_id == booth.id);
+            cell.GetComponent<Image>().sprite = isDone ? doneSprite : notDoneSprite;
         }
     }
 }

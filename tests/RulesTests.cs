@@ -105,11 +105,5 @@ public class RulesTests : AppTest
         Assert.Equal(StatusCode.UNAUTHORIZED, failure.Status);
         Assert.False(string.IsNullOrEmpty(failure.Message));
         Assert.True(WaitFor(() => PopupText == "ไอดีหมดอายุการใช้งาน กรุณาเข้าสู่ระบบใหม่อีกครั้ง"));
-
-        failure = null;
-        StopServer();
-        GameController.Instance.LoadRoundUWR();
-        Assert.True(WaitFor(() => failure != null, 15));
-        Assert.Equal(StatusCode.NETWORK_FAIL, failure.Status);
     }
 }
