@@ -10,18 +10,7 @@ using UnityEngine;
 
 public class Loom : MonoBehaviour
 {
-    private static Loom _current;
     private static readonly List<Action> _queue = new List<Action>();
-
-    public static Loom Current
-    {
-        get { return _current; }
-    }
-
-    private void Awake()
-    {
-        _current = this;
-    }
 
     public static void RunAsync(Action action)
     {

@@ -45,7 +45,8 @@ public static class EventServerApp
         app.UseWebSockets();
 
         // Login and tokens
-        app.MapPost("/api/auth/login", async (HttpRequest req) =>
+        // A valid refresh token renews the tokens; else v1 checks the password and v2 refuses.
+        async Task<IResult> Login(HttpRequest req, bool withPassword)
         {
             var body = await ReadBody(req);
             lock (state)
@@ -56,25 +57,15 @@ public static class EventServerApp
                 var refresh = Str(body, "refreshToken");
                 if (!string.IsNullOrEmpty(refresh) && state.RefreshTokens.GetValueOrDefault(user.exeId) == refresh)
                     return Results.Json(state.IssueTokens(user.exeId));
+                if (!withPassword)
+                    return Results.Json(new { message = "invalid refresh token" }, statusCode: 401);
                 if (Str(body, "password") != user.password)
                     return Results.Json(new { message = "wrong password" }, statusCode: 401);
                 return Results.Json(state.IssueTokens(user.exeId));
             }
-        });
-        app.MapPost("/api/v2/auth/login", async (HttpRequest req) =>
-        {
-            var body = await ReadBody(req);
-            lock (state)
-            {
-                var user = state.FindUser(Str(body, "username"));
-                if (user == null)
-                    return Results.Json(new { message = "unknown user" }, statusCode: 400);
-                var refresh = Str(body, "refreshToken");
-                if (string.IsNullOrEmpty(refresh) || state.RefreshTokens.GetValueOrDefault(user.exeId) != refresh)
-                    return Results.Json(new { message = "invalid refresh token" }, statusCode: 401);
-                return Results.Json(state.IssueTokens(user.exeId));
-            }
-        });
+        }
+        app.MapPost("/api/auth/login", (HttpRequest req) => Login(req, true));
+        app.MapPost("/api/v2/auth/login", (HttpRequest req) => Login(req, false));
         app.MapGet("/api/v1/server/appconfig", () =>
             Results.Json(new { state.Data.EnableBingo, state.Data.EnableStamper }));
 

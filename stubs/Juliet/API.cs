@@ -57,32 +57,12 @@ namespace JulietUtil.API
 
         private async Task<APIResponse> Request(HttpMethod method, string url, string json, bool withAuth)
         {
-            var reply = new APIResponse();
-            try
+            var (status, body) = await JulietConfigure.Instance.Send(method, url, json, withAuth && _basicAuth != null ? "Basic " + _basicAuth : null);
+            var reply = new APIResponse
             {
-                using (var request = new HttpRequestMessage(method, url))
-                {
-                    if (!string.IsNullOrEmpty(json))
-                    {
-                        request.Content = new StringContent(json, Encoding.UTF8, "application/json");
-                    }
-                    if (withAuth && _basicAuth != null)
-                    {
-                        request.Headers.TryAddWithoutValidation("Authorization", "Basic " + _basicAuth);
-                    }
-                    JulietConfigure.Instance.ApplyHeaders(request);
-                    using (var response = await JulietConfigure.Client.SendAsync(request).ConfigureAwait(false))
-                    {
-                        reply.StatusCode = response.StatusCode;
-                        reply.Data = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
-                    }
-                }
-            }
-            catch (Exception e)
-            {
-                reply.StatusCode = HttpStatusCode.RequestTimeout;
-                reply.Data = e.Message;
-            }
+                StatusCode = status == 0 ? HttpStatusCode.RequestTimeout : (HttpStatusCode)status,
+                Data = body
+            };
             reply.StatusCodeItemRedeem = ReadCode(reply.Data, (int)reply.StatusCode);
             return reply;
         }

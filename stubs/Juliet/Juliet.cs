@@ -8,7 +8,6 @@
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
-using System.Text;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -94,29 +93,8 @@ namespace JulietUtil.Master
 
         public async void Send(Action<string> success, Action<string> fail)
         {
-            int status;
-            string body;
-            try
-            {
-                using (var request = new HttpRequestMessage(new HttpMethod(_method.ToString()), _url))
-                {
-                    if (_fields.Count > 0)
-                    {
-                        request.Content = new StringContent(JsonConvert.SerializeObject(_fields), Encoding.UTF8, "application/json");
-                    }
-                    JulietConfigure.Instance.ApplyHeaders(request);
-                    using (var response = await JulietConfigure.Client.SendAsync(request))
-                    {
-                        status = (int)response.StatusCode;
-                        body = await response.Content.ReadAsStringAsync();
-                    }
-                }
-            }
-            catch (Exception e)
-            {
-                status = (int)global::Juliet.StatusCode.NETWORK_FAIL;
-                body = e.Message;
-            }
+            string json = _fields.Count > 0 ? JsonConvert.SerializeObject(_fields) : null;
+            var (status, body) = await JulietConfigure.Instance.Send(new HttpMethod(_method.ToString()), _url, json);
 
             if (_debugMode == DebugMode.ON)
             {

@@ -5,6 +5,8 @@
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
 
 public class JulietConfigure
 {
@@ -45,11 +47,37 @@ public class JulietConfigure
         _headers = headers.ToArray();
     }
 
-    internal void ApplyHeaders(HttpRequestMessage request)
+    /// <summary>
+    /// Sends one request of either style with the configured headers: the HTTP status and body,
+    /// or status 0 and the error's message when no answer came.
+    /// </summary>
+    internal async Task<(int Status, string Body)> Send(HttpMethod method, string url, string json, string authorization = null)
     {
-        foreach (var header in _headers)
+        try
         {
-            request.Headers.TryAddWithoutValidation(header.Key, header.Value);
+            using (var request = new HttpRequestMessage(method, url))
+            {
+                if (!string.IsNullOrEmpty(json))
+                {
+                    request.Content = new StringContent(json, Encoding.UTF8, "application/json");
+                }
+                if (authorization != null)
+                {
+                    request.Headers.TryAddWithoutValidation("Authorization", authorization);
+                }
+                foreach (var header in _headers)
+                {
+                    request.Headers.TryAddWithoutValidation(header.Key, header.Value);
+                }
+                using (var response = await Client.SendAsync(request).ConfigureAwait(false))
+                {
+                    return ((int)response.StatusCode, await response.Content.ReadAsStringAsync().ConfigureAwait(false));
+                }
+            }
+        }
+        catch (Exception e)
+        {
+            return (0, e.Message);
         }
     }
 }
