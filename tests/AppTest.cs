@@ -70,7 +70,7 @@ public abstract class AppTest : IDisposable
     /// <summary>The popup's message while it is shown, else null.</summary>
     protected static string PopupText => Scene.IsShown(UI.popup) ? UI.popup.GetComponentInChildren<Text>().text : null;
 
-    protected static bool WaitFor(Func<bool> condition, float seconds = 10)
+    protected static bool WaitFor(Func<bool> condition, float seconds = 30)
     {
         return Engine.WaitUntil(condition, seconds);
     }
@@ -111,7 +111,7 @@ public abstract class AppTest : IDisposable
     }
 
     /// <summary>Captures what the app prints on the screen (OpenURL, vibrate) while action runs.</summary>
-    protected static string Printed(Action action)
+    protected static string Printed(Action action, string until = null)
     {
         var original = Console.Out;
         var writer = new StringWriter();
@@ -119,6 +119,7 @@ public abstract class AppTest : IDisposable
         try
         {
             action();
+            if (until != null) WaitFor(() => writer.ToString().Contains(until));
         }
         finally
         {

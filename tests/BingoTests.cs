@@ -129,8 +129,7 @@ public class BingoTests : AppTest
         {
             Tap(Tile(Diamond[7]));
             Assert.True(WaitFor(() => Credential.IsSendBingoData(1)));
-            Engine.Wait(0.5f);
-        });
+        }, "BINGO round");
         Assert.Contains("BINGO round 1 exe 1001", printed);
         Assert.True(Scene.Find("Canvas/UIGamePlayPage/BingoDialog").activeSelf);
         var page = UI.UIGamePlayPage;
@@ -223,7 +222,7 @@ public class BingoTests : AppTest
         {
             lost.Close();
             Operator("/admin/rounds/1/draw?number=" + numbers[0]);
-            Assert.True(WaitFor(() => SocketIOManager.Instance.ws != lost && SocketIOManager.Instance.ws.IsAlive && PopupText != null, 12), "no reconnect");
+            Assert.True(WaitFor(() => SocketIOManager.Instance.ws != lost && SocketIOManager.Instance.ws.IsAlive && PopupText != null), "no reconnect");
             Engine.Wait(0.5f);
         });
         Assert.Contains(numbers[0], User.UserAndServerBoard.DrawedNumbers.data);
@@ -238,8 +237,7 @@ public class BingoTests : AppTest
             Tap("Canvas/UIGamePlayPage/ExitButton");
             Confirm();
             Assert.True(WaitFor(() => PageName == "UIRoundPage"));
-            Engine.Wait(0.5f);
-        });
+        }, "SOCKET closed");
         Assert.Contains("SOCKET closed round 1 exe 1001", printed);
         Assert.False(SocketIOManager.Instance.ws.IsAlive);
     }

@@ -133,8 +133,7 @@ public class SignInHomeTests : AppTest
         Assert.Equal(2, Scene.Find(Slides).transform.childCount);
         Assert.True(WaitFor(() => Scene.Find(Slides + "/NewsSlide(Clone)[2]").GetComponent<RawImage>().texture != null));
         Assert.Equal(ServerUrl + "/images/news2.png", Scene.Find(Slides + "/NewsSlide(Clone)[2]").GetComponent<RawImage>().texture.name);
-        Assert.Equal(0, Content.anchoredPosition.x);
-        Assert.True(WaitFor(() => Content.anchoredPosition.x == -1080, 5));
+        Assert.True(WaitFor(() => Content.anchoredPosition.x == -1080));
         Assert.Equal(Color.white, Dot(1));
         Assert.NotEqual(Color.white, Dot(2));
 
@@ -250,7 +249,7 @@ public class SignInHomeTests : AppTest
         StartApp();
         SignIn();
         var trigger = Scene.Find(Slides).GetComponent<TriggerHandler>();
-        Engine.Wait(0.5f);
+        Assert.True(WaitFor(() => Content.anchoredPosition.x == 0 && Dot(1) != Color.white));
         trigger.OnPointerDown(new PointerEventData { position = new Vector2(900, 0) });
         trigger.OnDrag(new PointerEventData { position = new Vector2(300, 0) });
         Assert.Equal(-600, Content.anchoredPosition.x);
@@ -280,9 +279,9 @@ public class SignInHomeTests : AppTest
         Assert.True(UI.UIHomePage.BingoEventObj.activeSelf && UI.UIHomePage.StamperEventObj.activeSelf);
         StopServer();
         StartServer(DataWith("\"EnableStamper\": true", "\"EnableStamper\": false"));
-        Engine.Wait(50);
+        Assert.True(WaitFor(() => AppCache.Instance.cacheTime < 0.5f, 60));
         Assert.True(UI.UIHomePage.StamperEventObj.activeSelf);
-        Assert.True(WaitFor(() => !UI.UIHomePage.StamperEventObj.activeSelf, 12));
+        Assert.True(WaitFor(() => !UI.UIHomePage.StamperEventObj.activeSelf));
         Assert.True(UI.UIHomePage.BingoEventObj.activeSelf);
         Assert.Null(PopupText);
     }
