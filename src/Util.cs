@@ -14,7 +14,7 @@ public static class Util
     };
 
     // Round colours and their titles; the index of a colour picks its board sprite.
-    private static readonly string[] RoundColors = { "#E53935", "#1E88E5", "#43A047", "#FDD835" };
+    public static readonly string[] RoundColors = { "#E53935", "#1E88E5", "#43A047", "#FDD835" };
     private static readonly string[] RoundTitles = { "รอบสีแดง", "รอบสีน้ำเงิน", "รอบสีเขียว", "รอบสีเหลือง" };
 
     public static DateTime GetTime(DateTime time)
