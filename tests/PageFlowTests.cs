@@ -1,5 +1,6 @@
 /*
- * Issue 2: a small scene through the first commit's own page code on the engine stand-in.
+ * Page flow: a page fading in and out over frames, and a popup's callback, through the app's own
+ * page code on the engine stand-in.
  */
 using System;
 using UnityEngine;

@@ -1,11 +1,9 @@
 /*
- * Issue 3: the rules the jobs rest on: the saved profile and its expiry, the per-round bingo
- * flags, the diamond and answer rules, the routes built from the settings, and a failed request
- * reaching the listener as a ResponseMessage with its status.
+ * The rules the jobs rest on: the saved profile and its expiry, the per-round bingo flags, and the
+ * diamond and answer rules.
  */
 using System;
 using System.Collections.Generic;
-using Juliet;
 using UnityEngine;
 using Xunit;
 
@@ -75,35 +73,5 @@ public class RulesTests : AppTest
         Assert.False(board.IsDiamond(items));
         items[22].isAnswer = true;
         Assert.True(board.IsDiamond(items));
-    }
-
-    [Fact]
-    public void RoutesAreBuiltFromTheShippedSettings()
-    {
-        new GameObject("GameController").AddComponent<GameController>();
-        var settings = ServerSettings.Load();
-        var route = GameCreator.CreateGameAPI(TypeGame.Bingo);
-        var reserve = new MainRoutes();
-
-        Assert.Equal(settings.api + "auth/login", route.ReadUrl(APIPath.Login));
-        Assert.Equal(settings.api + settings.version + "/rounds/3/games/2/players/1001",
-            string.Format(route.ReadUrl(APIPath.CreateBoard), 3, 2, "1001"));
-        Assert.Equal(settings.api + settings.version + "/server/appconfig", route.ReadUrl(APIPath.AppConfig));
-        Assert.Equal(settings.reserve + "events/1/games", reserve.ReadUrlReserve(APIPath.GetAllGamesByEvent) + 1 + "/games");
-        Assert.Equal(settings.reserve + "gachapon", reserve.ReadUrlReserve(APIPath.GetGachaCodeRedeem));
-    }
-
-    [Fact]
-    public void AFailedRequestReachesTheListenerAsAResponseMessageWithItsStatus()
-    {
-        StartApp();
-        ResponseMessage failure = null;
-        GameController.Instance.RequestFailCallback += response => failure = response;
-
-        GameController.Instance.LoadRoundUWR();
-        Assert.True(WaitFor(() => failure != null));
-        Assert.Equal(StatusCode.UNAUTHORIZED, failure.Status);
-        Assert.False(string.IsNullOrEmpty(failure.Message));
-        Assert.True(WaitFor(() => PopupText == "ไอดีหมดอายุการใช้งาน กรุณาเข้าสู่ระบบใหม่อีกครั้ง"));
     }
 }

@@ -32,7 +32,7 @@ public static class EventServerApp
         app.Use(async (ctx, next) =>
         {
             var path = ctx.Request.Path.Value ?? "";
-            bool open = path == "/api/auth/login" || path == "/api/v2/auth/login" || path == "/api/v1/server/appconfig";
+            bool open = path == "/api/auth/login" || path == "/api/v1/server/appconfig";
             if ((path.StartsWith("/api/") || path.StartsWith("/reserve/")) && !open
                 && !state.IsAuthorized(ctx.Request.Headers["X-Access-Token"], ctx.Request.Headers["X-User"]))
             {
@@ -45,8 +45,8 @@ public static class EventServerApp
         app.UseWebSockets();
 
         // Login and tokens
-        // A valid refresh token renews the tokens; else v1 checks the password and v2 refuses.
-        async Task<IResult> Login(HttpRequest req, bool withPassword)
+        // A valid refresh token renews the tokens; else the password is checked.
+        app.MapPost("/api/auth/login", async (HttpRequest req) =>
         {
             var body = await ReadBody(req);
             lock (state)
@@ -57,15 +57,11 @@ public static class EventServerApp
                 var refresh = Str(body, "refreshToken");
                 if (!string.IsNullOrEmpty(refresh) && state.RefreshTokens.GetValueOrDefault(user.exeId) == refresh)
                     return Results.Json(state.IssueTokens(user.exeId));
-                if (!withPassword)
-                    return Results.Json(new { message = "invalid refresh token" }, statusCode: 401);
                 if (Str(body, "password") != user.password)
                     return Results.Json(new { message = "wrong password" }, statusCode: 401);
                 return Results.Json(state.IssueTokens(user.exeId));
             }
-        }
-        app.MapPost("/api/auth/login", (HttpRequest req) => Login(req, true));
-        app.MapPost("/api/v2/auth/login", (HttpRequest req) => Login(req, false));
+        });
         app.MapGet("/api/v1/server/appconfig", () =>
             Results.Json(new { state.Data.EnableBingo, state.Data.EnableStamper }));
 
@@ -114,7 +110,7 @@ public static class EventServerApp
             }
         });
 
-        // Player histories and the stamper
+        // Player histories
         app.MapGet("/api/v1/players/{exe}/histories", (string exe) =>
         {
             lock (state)
@@ -140,27 +136,6 @@ public static class EventServerApp
                 if (state.FindUser(exe) == null)
                     return Results.Json(new { message = "unknown user" }, statusCode: 400);
                 return Results.Json(state.ItemCodesOf(exe, 0));
-            }
-        });
-        app.MapGet("/api/v1/stamper/users/{exe}", (string exe) =>
-        {
-            lock (state)
-            {
-                if (state.FindUser(exe) == null)
-                    return Results.Json(new { message = "unknown user" }, statusCode: 400);
-                var stamps = state.Data.stamps.Where(s => s.exeId == exe)
-                    .Select(s => new { s.event_id, s.booth_id }).ToList();
-                return Results.Json(new { stamps });
-            }
-        });
-        app.MapPost("/api/v1/stamper/users/{exe}/redeem", async (HttpRequest req, string exe) =>
-        {
-            var body = await ReadBody(req);
-            lock (state)
-            {
-                if (state.FindUser(exe) == null)
-                    return Results.Json(new { message = "unknown user" }, statusCode: 400);
-                return Results.Json(new { ok = true, gameId = Int(body, "gameId") });
             }
         });
 
@@ -389,11 +364,7 @@ public static class EventServerApp
                 continue;
             }
             if (Int(json, "action") == 2)
-            {
-                lock (state)
-                    state.Bingos.Add((Int(json, "roundId"), Str(json, "exeId"), DateTime.UtcNow));
                 Console.WriteLine($"BINGO round {Int(json, "roundId")} exe {Str(json, "exeId")}");
-            }
         }
     }
 
@@ -493,7 +464,6 @@ public static class EventServerApp
         public Dictionary<string, string> RefreshTokens = new();
         public Dictionary<(int round, string exeId), Board> Boards = new();
         public List<RedeemedCode> Redeemed = new();
-        public List<(int round, string exeId, DateTime at)> Bingos = new();
         public List<Connection> Sockets = new();
 
         public ServerState(string json)

@@ -46,7 +46,6 @@ namespace UnityEngine
             time += deltaTime;
             Time.time = (float)time;
             Time.deltaTime = deltaTime;
-            Time.frameCount = frame;
 
             context.RunPosted();
 
@@ -126,7 +125,6 @@ namespace UnityEngine
             time = 0;
             Time.time = 0;
             Time.deltaTime = 0;
-            Time.frameCount = 0;
             PlayerPrefs.Reload();
         }
 
@@ -326,7 +324,6 @@ namespace UnityEngine
     {
         public static float time;
         public static float deltaTime;
-        public static int frameCount;
     }
 
     public class YieldInstruction

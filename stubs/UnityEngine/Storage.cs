@@ -126,22 +126,10 @@ namespace UnityEngine
             Save();
         }
 
-        public static bool HasKey(string key)
-        {
-            return Data.strings.ContainsKey(key) || Data.ints.ContainsKey(key);
-        }
-
         public static void DeleteKey(string key)
         {
             Data.strings.Remove(key);
             Data.ints.Remove(key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Data.strings.Clear();
-            Data.ints.Clear();
             Save();
         }
 

@@ -219,8 +219,6 @@ namespace UnityEngine
     {
         public static void Log(object message) { Console.Error.WriteLine(message); }
         public static void Log(object message, Object context) { Log(message); }
-        public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
         public static void LogError(object message, Object context) { LogError(message); }
         public static void LogException(Exception exception) { Console.Error.WriteLine(exception); }
@@ -247,8 +245,6 @@ namespace UnityEngine
 
     public class Screen
     {
-        public static int width = 1080;
-        public static int height = 1920;
     }
 
     public static class Handheld
@@ -333,11 +329,6 @@ namespace UnityEngine
         {
             this.name = name;
         }
-
-        public static Sprite Create(string name)
-        {
-            return new Sprite(name);
-        }
     }
 
     public class Texture : Object
@@ -401,42 +392,18 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         [NonSerialized] internal float normalizedTime;
-        [NonSerialized] private readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        [NonSerialized] private readonly HashSet<string> triggers = new HashSet<string>();
 
+        // Parameters only steer clips, which this stand-in does not play.
         public void SetTrigger(string name)
         {
-            triggers.Add(name);
-        }
-
-        public void ResetTrigger(string name)
-        {
-            triggers.Remove(name);
-        }
-
-        public bool IsTriggerSet(string name)
-        {
-            return triggers.Contains(name);
         }
 
         public void SetBool(string name, bool value)
         {
-            parameters[name] = value;
-        }
-
-        public bool GetBool(string name)
-        {
-            return parameters.TryGetValue(name, out object v) && v is bool b && b;
         }
 
         public void SetInteger(string name, int value)
         {
-            parameters[name] = value;
-        }
-
-        public int GetInteger(string name)
-        {
-            return parameters.TryGetValue(name, out object v) && v is int i ? i : 0;
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
