@@ -35,7 +35,8 @@ public class CountdownTimer : MonoBehaviour{
         get
         {
             // Once the span reaches zero, counting stops, timeOutCallback fires once and a fixed
-            // zero label is returned. For example, 1 h 5 m 7 s left formats as 01, 05 and 07.
+            // zero label is returned. For example, 1 h 5 m 7 s left formats as 01, 05 and 07, and
+            // the hours count whole days too (25 h left shows 25).
             TimeSpan timeSpan = this.timeStarted - Util.GetTime(DateTime.Now);
             if (timeSpan.TotalSeconds <= 0)
             {
@@ -43,7 +44,7 @@ public class CountdownTimer : MonoBehaviour{
                 this.timeOutCallback();
                 return "0 ชม. 0 นาที";
             }
-            return (timeSpan.Hours.ToString("00") + " ชม. " + timeSpan.Minutes.ToString("00") + " นาที " + timeSpan.Seconds.ToString("00") + " วินาที");
+            return (((int)timeSpan.TotalHours).ToString("00") + " ชม. " + timeSpan.Minutes.ToString("00") + " นาที " + timeSpan.Seconds.ToString("00") + " วินาที");
         }
     }
 }

@@ -42,8 +42,9 @@ public class Loader : MonoBehaviour
                 UnityWebRequest www = UnityWebRequestTexture.GetTexture(url);
                 yield return www.SendWebRequest();
 
-                // A network failure is reported as null, so the callback must accept null.
-                if (www.isNetworkError)
+                // A network failure or an error status is reported as null, so the callback must
+                // accept null.
+                if (www.isNetworkError || www.isHttpError)
                 {
                     callback(null);
                 }
@@ -54,6 +55,7 @@ public class Loader : MonoBehaviour
                     Texture texture = ((DownloadHandlerTexture)www.downloadHandler).texture;
                     callback(texture);
                 }
+                www.Dispose();
                 break;
         }
     }
@@ -71,7 +73,7 @@ public class Loader : MonoBehaviour
                 UnityWebRequest www = UnityWebRequest.Get(url);
                 yield return www.SendWebRequest();
 
-                if (www.isNetworkError)
+                if (www.isNetworkError || www.isHttpError)
                 {
                     callback(null);
                 }
@@ -79,6 +81,7 @@ public class Loader : MonoBehaviour
                 {
                     callback(www.downloadHandler.text);
                 }
+                www.Dispose();
                 break;
         }
     }

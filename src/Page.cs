@@ -131,15 +131,18 @@ public class Page : MonoBehaviour
         isSliding = true;
 
         RectTransform rect = GetComponent<RectTransform>();
-        rect.anchoredPosition = new Vector2(rect.rect.width, 0);
-        rect.transform.SetAsLastSibling();
-        canvas.alpha = 1;
+        if (on)
+        {
+            rect.anchoredPosition = new Vector2(rect.rect.width, 0);
+            rect.transform.SetAsLastSibling();
+            canvas.alpha = 1;
+        }
 
         float elapsedTime = 0f;
         float time = 0.5f;
 
         Vector2 startPos = rect.anchoredPosition;
-        Vector2 targetPos = new Vector2();
+        Vector2 targetPos = on ? new Vector2() : new Vector2(rect.rect.width, 0);
 
         while (elapsedTime < time)
         {

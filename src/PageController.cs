@@ -82,7 +82,7 @@ public class PageController : MonoBehaviour
             {
                 //clear page stack
                 case Content.Disable:
-                    if (Pages.Count > 1)
+                    if (CurrentPage != page)
                     {
                         CurrentPage.Close();
                     }

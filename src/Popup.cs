@@ -1,7 +1,8 @@
 /*
  * Shows a message with either the single-button or the two-button section, stores the confirm and
  * cancel actions and opens the page. Confirm runs the stored action once and clears it. Cancel
- * only hides the sections and closes.
+ * hides the sections, closes and runs the stored cancel action. Both close before their action
+ * runs, so an alert that the action opens stays open.
  */
 using UnityEngine.UI;
 using UnityEngine;
@@ -40,6 +41,7 @@ public class Popup : Page {
         }
         // Replaces any action left from an earlier alert, including with null.
         AddListener(callback);
+        AddListenerCancel();
         this.Open();
     }
 
@@ -66,19 +68,23 @@ public class Popup : Page {
     {
         ToggleSection(false, false);
         this.Close();
+        if (this.cancelCallback != null) {
+            this.cancelCallback();
+        }
     }
 
     public void OnClickConfirmButton()
     {
-        if (this.callback == null) {
-        }
-        else {
-            this.callback();
-        }
+        System.Action callback = this.callback;
         ToggleSection(false, false);
         this.Close();
-        // Cleared after use, so a later confirm without a new alert does nothing.
+        // Cleared before use, so a later confirm without a new alert does nothing.
         this.callback = null;
+        if (callback == null) {
+        }
+        else {
+            callback();
+        }
     }
 
     void ToggleSection(bool isSingleActive, bool isMultipleActive) {

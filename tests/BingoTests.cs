@@ -104,6 +104,18 @@ public class BingoTests : AppTest
     }
 
     [Fact]
+    public void CountdownToARoundMoreThanADayAwayCountsAllItsHours()
+    {
+        StopServer();
+        string data = Path.Combine(Path.GetTempPath(), "bingo-data-" + Guid.NewGuid() + ".json");
+        File.WriteAllText(data, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")).Replace("\"startMinutes\": 60", "\"startMinutes\": 1500"));
+        StartServer(data);
+        File.Delete(data);
+        OpenRounds();
+        Assert.StartsWith("24 ชม. 59 นาที", TextAt(Items("RoundList")[Blue] + "/CantJoin/Time").text);
+    }
+
+    [Fact]
     public void PlayMarksDrawnTilesAndSendsBingo()
     {
         OpenRounds();

@@ -1,6 +1,6 @@
 /*
- * Page flow: a page fading in and out over frames, and a popup's callback, through the app's own
- * page code on the engine stand-in.
+ * Page flow: a page fading or sliding in and out over frames, and a popup's actions, through the
+ * app's own page code on the engine stand-in.
  */
 using System;
 using UnityEngine;
@@ -56,7 +56,28 @@ public class PageFlowTests : IDisposable
     }
 
     [Fact]
-    public void PopupConfirmRunsTheAlertCallbackOnce()
+    public void ClosingASlidePageSlidesItOutAndThenHidesIt()
+    {
+        var canvas = new GameObject("Canvas");
+        var page = NewPage<Page>(canvas, "Page", 0);
+        typeof(Page).GetField("style", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(page, Style.Slide);
+        var rect = page.GetComponent<RectTransform>();
+        Engine.Tick(0.02f);
+        page.Open();
+        Engine.Wait(1);
+        Assert.Equal(0f, rect.anchoredPosition.x);
+
+        page.Close();
+        Engine.Wait(0.25f);
+        Assert.InRange(rect.anchoredPosition.x, 1f, 99f);
+        Assert.Equal(1f, Alpha(page));
+        Engine.Wait(1);
+        Assert.Equal(100f, rect.anchoredPosition.x);
+        Assert.Equal(0f, Alpha(page));
+    }
+
+    [Fact]
+    public void PopupRunsEachActionOnceAfterClosing()
     {
         var canvas = new GameObject("Canvas");
         var popup = NewPage<Popup>(canvas, "Popup", 0);
@@ -81,5 +102,19 @@ public class PageFlowTests : IDisposable
         Engine.Wait(0.3f);
         Assert.Equal(1, calls);
         Assert.Equal(0f, Alpha(popup));
+
+        // An alert that an action opens stays open with its own actions; cancel runs its action.
+        popup.Alert(PopupStatus.Single, "first", () => popup.AlertOKCancelAction("second", () => calls += 10, () => calls += 100));
+        popup.OnClickConfirmButton();
+        Engine.Wait(0.3f);
+        Assert.Equal("second", title.text);
+        Assert.Equal(1f, Alpha(popup));
+        popup.OnClickCancelButton();
+        Engine.Wait(0.3f);
+        Assert.Equal(101, calls);
+        Assert.Equal(0f, Alpha(popup));
+        popup.Alert(PopupStatus.Multiple, "third");
+        popup.OnClickCancelButton();
+        Assert.Equal(101, calls);
     }
 }
