@@ -226,7 +226,7 @@ public class GameAPI : MonoBehaviour, IRequest, IResponseSuccess, IResponseFail
         _juliet.Request
         .Common()
         .SetURL(_route.ReadUrl(APIPath.LoadDrawedNumber),MethodType.GET,roundId)
-        .Send(SuccessCallback,OnRequestFailed);
+        .Send(SuccessCallback,FailCallback ?? OnRequestFailed);
     }
     
     public async Task<ResponseDrawedNumbers> LoadDrawedNumbers(int roundId)
@@ -255,7 +255,7 @@ public class GameAPI : MonoBehaviour, IRequest, IResponseSuccess, IResponseFail
             _juliet.Request
             .Common()
             .SetURL(_route.ReadUrl(APIPath.LoadUserHistory),MethodType.GET,exeId)
-            .Send(SuccessCallback,OnRequestFailed);
+            .Send(SuccessCallback,FailCallback ?? OnRequestFailed);
         });
     }
     

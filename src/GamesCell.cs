@@ -51,7 +51,10 @@ public class GamesCell : MonoBehaviour {
         var www = new WWW(url);
         yield return www;
 
-        logoGame.texture = www.texture;
+        if (string.IsNullOrEmpty(www.error)) {
+            logoGame.texture = www.texture;
+        }
+        www.Dispose();
     }
 
     // Start is called before the first frame update

@@ -427,7 +427,8 @@ public class UIController : PageController, IListener
             {
                 DisableLoading();
                 User.GameStatus.socketStatus = SocketStatus.None;
-                SocketServerDisconnect();
+                SocketIOManager.Instance.ws.Close();
+                Loopping.Instance.isLoop = false;
                 OnRefreshRound();
                 SwitchPage(UIRoundPage, UIMenuPage.OnPageSwitchCallback, Content.Disable, true);
             });
@@ -781,7 +782,7 @@ public class UIController : PageController, IListener
                 return;
             }
 
-            UIRoundPage.Clear();
+            Loom.QueueOnMainThread(UIRoundPage.Clear);
 
             foreach (Round round in responseRound.data)
             {
@@ -1155,6 +1156,7 @@ public class UIController : PageController, IListener
                                 DrawedNumbers = responseDrawedNumbers
                             };
                             User.UserAndServerBoard.Board = userBoard.Board;
+                            User.UserAndServerBoard.DrawedNumbers = userBoard.DrawedNumbers;
                             StartGameUWR();
                         }, null);
 
@@ -1177,7 +1179,7 @@ public class UIController : PageController, IListener
 
         Loom.RunAsync(async () =>
         {
-            EnableLoading();
+            Loom.QueueOnMainThread(EnableLoading);
             if (User.UserAndServerBoard.Board.data.data.Count == 0)
             {
                 ResponseBoard responseBoard = await GameController.Instance.CreateBoard(User.UserAndServerBoard.Round.id, User.UserAndServerBoard.GameId, User.Profile.ExeId);
@@ -1192,6 +1194,7 @@ public class UIController : PageController, IListener
                     DrawedNumbers = responseDrawedNumbers
                 };
                 User.UserAndServerBoard.Board = userBoard.Board;
+                User.UserAndServerBoard.DrawedNumbers = userBoard.DrawedNumbers;
             }
 
             isProcessing = false;

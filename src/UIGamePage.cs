@@ -22,6 +22,7 @@ public class UIGamePage : Page {
     
     public void LoadGameList(bool forGachapon = false) {
         forGacha = forGachapon;
+        nevBtn.onClick.RemoveListener(action);
         if (forGachapon) {
             action = () => BackToStamp();
         }
@@ -85,14 +86,14 @@ public class UIGamePage : Page {
     public void onAction() {
         Loom.RunAsync(() => {
             Loom.QueueOnMainThread(() => {
-                LoadGameList();
+                LoadGameList(forGacha);
             });
         });
     }
 
     public void onCancel() {
         Loom.RunAsync(() => {
-            Loom.QueueOnMainThread(() => { UIController.Instance.OnBackToRound(); });
+            Loom.QueueOnMainThread(() => { action(); });
         });
     }
 }

@@ -135,6 +135,7 @@ public class UIGamePlayPage : Page {
         yield return www;
         coverImage.gameObject.SetActive(true);
         coverImage.texture = www.texture;
+        www.Dispose();
     }
 
     public void SetBoard(List<int> seedsAssgined) {

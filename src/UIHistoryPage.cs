@@ -71,6 +71,7 @@ public class UIHistoryPage : Page {
         yield return www;
         coverimg.gameObject.SetActive(true);
         coverimg.texture = www.texture;
+        www.Dispose();
     }
 
     public void close() {

@@ -77,7 +77,8 @@ public abstract class AppTest : IDisposable
 
     protected static void Tap(string path)
     {
-        Assert.True(Scene.TapButton(path), "no button to tap at " + path);
+        // A user taps once the button is on screen: a page may still be fading in.
+        Assert.True(WaitFor(() => Scene.TapButton(path)), "no button to tap at " + path);
         Engine.Wait(0.3f);
     }
 

@@ -215,6 +215,9 @@ public class BingoTests : AppTest
         Confirm();
         Assert.True(WaitFor(() => PageName == "UIRoundPage" && Items("RoundList").Count == 1));
         Assert.Equal(new[] { Blue }, Items("RoundList").Keys);
+        Engine.Wait(5);
+        Assert.Null(PopupText);
+        Assert.False(SocketIOManager.Instance.ws.IsAlive);
     }
 
     [Fact]

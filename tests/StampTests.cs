@@ -115,6 +115,22 @@ public class StampTests : AppTest
     }
 
     [Fact]
+    public void AFailedGameListKeepsTheRewardModeOnRetryAndCancelGoesBackToTheStampCard()
+    {
+        StartApp();
+        SignIn();
+        OpenStampCard();
+        StopServer();
+        Tap("Canvas/UIStampPage/RewardButton");
+        Confirm();
+        Assert.True(WaitFor(() => PopupText == "เกิดปัญหาในการเชื่อมต่อ"));
+        Assert.Equal("เลือกเกมที่ต้องการรับรางวัล Stamper", TextAt("Canvas/UIGamePage/Header").text);
+        Assert.False(Scene.Find("Canvas/UIGamePage/Warning").activeSelf);
+        Tap("Canvas/Popup/Multiple/CancelButton");
+        Assert.True(WaitFor(() => PageName == "UIStampPage"));
+    }
+
+    [Fact]
     public void ItemCodeHistoryListsCodesNewestFirstAndOpensEachReward()
     {
         Seed(data => data["itemcodes"] = JsonNode.Parse(
