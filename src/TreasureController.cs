@@ -115,5 +115,9 @@ public class TreasureController : MonoBehaviour {
 		foreach (GameObject item in items) {
 			item.SetActive (false);
 		}
+
+		foreach (GameObject boxItem in box) {
+			boxItem.GetComponent<Animator> ().enabled = true;
+		}
 	}
 }

@@ -98,9 +98,13 @@ public class ItemCodeHistoryCell : MonoBehaviour, IComparable<ItemCodeHistoryCel
         {
             return -1;
         }
-        else
+        else if (_dateTime < other._dateTime)
         {
             return 1;
+        }
+        else
+        {
+            return 0;
         }
     }
 }

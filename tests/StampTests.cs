@@ -155,6 +155,8 @@ public class StampTests : AppTest
         Assert.Equal("ไอเทม 1", TextAt(Reward + "ItemName").text);
         Assert.Equal("OLD-1", TextAt(Reward + "ItemCode").text);
         Assert.Equal(ServerUrl + "/images/item1.png", Scene.Find(Reward + "ItemImage").GetComponent<RawImage>().texture.name);
+        // The box is reset to animate for the next opening.
+        Assert.True(Scene.Find("Canvas/UIOpenReward/Treasure/Box").GetComponent<Animator>().enabled);
     }
 
     [Fact]
