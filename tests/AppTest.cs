@@ -31,6 +31,15 @@ public abstract class AppTest : IDisposable
         Engine.Reset();
         StopServer();
         File.Delete(PrefsFile);
+        File.Delete(PrefsFile + ".data.json");
+    }
+
+    /// <summary>A copy of the server's seed data with one text replaced, for StartServer.</summary>
+    protected string DataWith(string from, string to)
+    {
+        var file = PrefsFile + ".data.json";
+        File.WriteAllText(file, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")).Replace(from, to));
+        return file;
     }
 
     protected void StartServer(string dataFile = null)

@@ -72,11 +72,8 @@ public class BingoTests : AppTest
     public void RoundsListOpenRoundsWithTitleDateCountdownAndBoardList()
     {
         // Round 2 starts three seconds after the server does.
-        string data = Path.Combine(Path.GetTempPath(), "bingo-data-" + Guid.NewGuid() + ".json");
-        File.WriteAllText(data, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")).Replace("\"startMinutes\": 60", "\"startMinutes\": 0.05"));
         StopServer();
-        StartServer(data);
-        File.Delete(data);
+        StartServer(DataWith("\"startMinutes\": 60", "\"startMinutes\": 0.05"));
         OpenRounds();
 
         var items = Items("RoundList");
@@ -107,10 +104,7 @@ public class BingoTests : AppTest
     public void CountdownToARoundMoreThanADayAwayCountsAllItsHours()
     {
         StopServer();
-        string data = Path.Combine(Path.GetTempPath(), "bingo-data-" + Guid.NewGuid() + ".json");
-        File.WriteAllText(data, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")).Replace("\"startMinutes\": 60", "\"startMinutes\": 1500"));
-        StartServer(data);
-        File.Delete(data);
+        StartServer(DataWith("\"startMinutes\": 60", "\"startMinutes\": 1500"));
         OpenRounds();
         Assert.StartsWith("24 ชม. 59 นาที", TextAt(Items("RoundList")[Blue] + "/CantJoin/Time").text);
     }

@@ -60,7 +60,7 @@ public class PageFlowTests : IDisposable
     {
         var canvas = new GameObject("Canvas");
         var page = NewPage<Page>(canvas, "Page", 0);
-        typeof(Page).GetField("style", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(page, Style.Slide);
+        Scene.Set(page, "style", Style.Slide);
         var rect = page.GetComponent<RectTransform>();
         Engine.Tick(0.02f);
         page.Open();
@@ -84,9 +84,9 @@ public class PageFlowTests : IDisposable
         var title = new GameObject("Title").AddComponent<Text>();
         var single = new GameObject("Single");
         var multiple = new GameObject("Multiple");
-        typeof(Popup).GetField("title", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(popup, title);
-        typeof(Popup).GetField("single", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(popup, single);
-        typeof(Popup).GetField("multiple", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(popup, multiple);
+        Scene.Set(popup, "title", title);
+        Scene.Set(popup, "single", single);
+        Scene.Set(popup, "multiple", multiple);
         Engine.Tick(0.02f);
         int calls = 0;
 

@@ -55,13 +55,6 @@ public class SignInHomeTests : AppTest
         return writer.ToString();
     }
 
-    string DataWith(string from, string to)
-    {
-        var file = PrefsFile + ".data.json";
-        File.WriteAllText(file, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")).Replace(from, to));
-        return file;
-    }
-
     [Fact]
     public void FirstStartOpensTheLoginPage()
     {
