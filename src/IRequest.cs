@@ -5,7 +5,6 @@
  * is a Task that yields a typed response to await. Round-scoped calls take the round ID, and
  * user-scoped calls take the exeId string.
  */
-using Dortario.Utils.Logger;
 using System.Threading.Tasks;
 
 

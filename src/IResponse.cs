@@ -2,7 +2,6 @@
  * Splits server outcomes into failure and success callbacks that carry the raw result string.
  * Logout carries nothing.
  */
-using Dortario.Utils.Logger;
 
 public interface IResponseFail
 {

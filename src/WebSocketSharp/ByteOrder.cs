@@ -1,5 +1,3 @@
-using Dortario.Utils.Logger;
-
 namespace WebSocketSharp {
   /// <summary>
   /// Specifies the byte order.

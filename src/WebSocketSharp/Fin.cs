@@ -1,7 +1,6 @@
 /*
  * The WebSocket FIN bit: 0 means more fragments follow, and 1 marks the final frame.
  */
-using Dortario.Utils.Logger;
 
 namespace WebSocketSharp {
   internal enum Fin : byte {

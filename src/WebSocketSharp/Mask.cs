@@ -1,7 +1,6 @@
 /*
  * The WebSocket MASK bit: 1 when the frame payload is masked, 0 otherwise.
  */
-using Dortario.Utils.Logger;
 
 namespace WebSocketSharp {
   internal enum Mask : byte {

@@ -1,7 +1,6 @@
 /*
  * The value of a WebSocket reserved header bit: off or on.
  */
-using Dortario.Utils.Logger;
 
 namespace WebSocketSharp {
   internal enum Rsv : byte {

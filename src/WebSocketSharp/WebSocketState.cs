@@ -1,5 +1,3 @@
-using Dortario.Utils.Logger;
-
 namespace WebSocketSharp {
   /// <summary>
   /// Specifies the state of the <see cref="WebSocket"/> connection.

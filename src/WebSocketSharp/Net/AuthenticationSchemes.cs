@@ -1,5 +1,4 @@
 using System;
-using Dortario.Utils.Logger;
 
 namespace WebSocketSharp.Net {
   /// <summary>

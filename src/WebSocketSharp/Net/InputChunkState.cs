@@ -1,7 +1,6 @@
 /*
  * States for reading a chunked body: none, body, body finished, then trailer.
  */
-using Dortario.Utils.Logger;
 
 namespace WebSocketSharp.Net {
   internal enum InputChunkState {
