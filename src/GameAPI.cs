@@ -263,7 +263,7 @@ public class GameAPI : MonoBehaviour, IRequest, IResponseSuccess, IResponseFail
     {
         var str = string.Format(_route.ReadUrl(APIPath.LoadUserHistory), exeId);
         var response = await _api.RequestGet(str,string.Empty);
-        var responseUserHistory = (ResponseUserHistory)null;
+        ResponseUserHistory responseUserHistory = null;
         if (response.StatusCode == HttpStatusCode.OK)
         {
             var json = "{ \"histories\":" + response.Data + "}";
@@ -305,7 +305,7 @@ public class GameAPI : MonoBehaviour, IRequest, IResponseSuccess, IResponseFail
     {
         var str = string.Format(_route.ReadUrl(APIPath.LoadUserStamp),exeId);
         var response = await _api.RequestGet(str,string.Empty);
-        var responseUserStamp = (ResponseUserStamp)null;
+        ResponseUserStamp responseUserStamp = null;
         if (response.StatusCode == HttpStatusCode.OK)
         {
             var json = "{ \"stamp\":" + response.Data + "}";
@@ -334,11 +334,11 @@ public class GameAPI : MonoBehaviour, IRequest, IResponseSuccess, IResponseFail
     
     public async Task<ResponseRandomItemCode> RedeemItemCode(string exeId, int game)
     {
-        var url = (string.Format(_route.ReadUrl(APIPath.RedeemItemCode), exeId));
+        var url = string.Format(_route.ReadUrl(APIPath.RedeemItemCode), exeId);
         var json = new RequestItemCode{ gameId = game };
         var JsonData = JsonUtility.ToJson(json);
         var response = await _api.RequestPost(url, JsonData);
-        var responseRandomItemCode = (ResponseRandomItemCode)null;
+        ResponseRandomItemCode responseRandomItemCode = null;
         if (response.StatusCode == HttpStatusCode.OK)
         {
             var responseData = "{ \"itemCode\":" + response.Data + "}";
@@ -470,18 +470,17 @@ public class GameAPI : MonoBehaviour, IRequest, IResponseSuccess, IResponseFail
     public async Task<ResponseGachapon> GetItemGachapon(int gameId,ItemCodeRedeem SuccessCallback=null, Action<string> FailCallback=null)
     {
         JulietLogger.Info(TAG, "Start Get Item Gacha ");
-        var url = (_routeReserve.ReadUrlReserve(APIPath.GetGachaCodeRedeem));
+        var url = _routeReserve.ReadUrlReserve(APIPath.GetGachaCodeRedeem);
         var data = new GetGachaponFormat{
             event_id = Credential.EVENTID,
             game_id = gameId
         };
         var json = JsonUtility.ToJson(data);
         var response = await _api.RequestPost(url, json);
-        var gachapon = (ResponseGachapon)null;
+        ResponseGachapon gachapon = null;
         if (response.StatusCodeItemRedeem == 200)
         {
-            var responseData = response.Data;
-            gachapon = JsonUtility.FromJson<ResponseGachapon>(responseData);
+            gachapon = JsonUtility.FromJson<ResponseGachapon>(response.Data);
         }
         else
         {   
@@ -503,7 +502,7 @@ public class GameAPI : MonoBehaviour, IRequest, IResponseSuccess, IResponseFail
     public async Task<ResponseLogin> RefreshTokenLogin(ResponseLogin SuccessCallback=null, Action<string> FailCallback=null)
     {
         JulietLogger.Info(TAG, "REFRESH TOKEN ");
-        var url = (_route.ReadUrl(APIPath.LoginV2));
+        var url = _route.ReadUrl(APIPath.LoginV2);
         var data = new RefreshTokenFormat
         {
             username = User.Profile.ExeId,
@@ -511,11 +510,10 @@ public class GameAPI : MonoBehaviour, IRequest, IResponseSuccess, IResponseFail
         };
         var json = JsonUtility.ToJson(data);
         var response = await _api.RequestLogin(url, json,null);
-        var login = (ResponseLogin)null;
+        ResponseLogin login = null;
         if (response.StatusCodeItemRedeem == 200)
         {
-            var responseData = response.Data;
-            login = JsonUtility.FromJson<ResponseLogin>(responseData);
+            login = JsonUtility.FromJson<ResponseLogin>(response.Data);
         }
         else
         {

@@ -1150,13 +1150,8 @@ public class UIController : PageController, IListener
                         GameController.Instance.LoadDrawedNumbersUWR(User.UserAndServerBoard.Round.id, (resultNumbers) =>
                         {
                             ResponseDrawedNumbers responseDrawedNumbers = JsonUtility.FromJson<ResponseDrawedNumbers>(resultNumbers);
-                            UserAndServerBoard userBoard = new UserAndServerBoard
-                            {
-                                Board = responseBoard,
-                                DrawedNumbers = responseDrawedNumbers
-                            };
-                            User.UserAndServerBoard.Board = userBoard.Board;
-                            User.UserAndServerBoard.DrawedNumbers = userBoard.DrawedNumbers;
+                            User.UserAndServerBoard.Board = responseBoard;
+                            User.UserAndServerBoard.DrawedNumbers = responseDrawedNumbers;
                             StartGameUWR();
                         }, null);
 
@@ -1188,13 +1183,8 @@ public class UIController : PageController, IListener
                 ResponseDrawedNumbers responseDrawedNumbers = await GameController.Instance.LoadDrawedNumbers(User.UserAndServerBoard.Round.id);
                 if (responseDrawedNumbers == null) return;
 
-                UserAndServerBoard userBoard = new UserAndServerBoard
-                {
-                    Board = responseBoard,
-                    DrawedNumbers = responseDrawedNumbers
-                };
-                User.UserAndServerBoard.Board = userBoard.Board;
-                User.UserAndServerBoard.DrawedNumbers = userBoard.DrawedNumbers;
+                User.UserAndServerBoard.Board = responseBoard;
+                User.UserAndServerBoard.DrawedNumbers = responseDrawedNumbers;
             }
 
             isProcessing = false;
@@ -1565,12 +1555,7 @@ public class UIController : PageController, IListener
                 GameController.Instance.CreateBoardUWR(User.UserAndServerBoard.Round.id, User.UserAndServerBoard.GameId, User.Profile.ExeId, (result) =>
                 {
                     ResponseBoard responseBoard = JsonUtility.FromJson<ResponseBoard>(result);
-                    UserAndServerBoard userBoard = new UserAndServerBoard
-                    {
-                        Board = responseBoard,
-
-                    };
-                    User.UserAndServerBoard.Board = userBoard.Board;
+                    User.UserAndServerBoard.Board = responseBoard;
                     StartGameUWR();
                 }, null);
             });
@@ -1588,12 +1573,7 @@ public class UIController : PageController, IListener
                 GameController.Instance.CreateBoardUWR(User.UserAndServerBoard.Round.id, User.UserAndServerBoard.GameId, User.Profile.ExeId, (result) =>
                 {
                     ResponseBoard responseBoard = JsonUtility.FromJson<ResponseBoard>(result);
-                    UserAndServerBoard userBoard = new UserAndServerBoard
-                    {
-                        Board = responseBoard,
-
-                    };
-                    User.UserAndServerBoard.Board = userBoard.Board;
+                    User.UserAndServerBoard.Board = responseBoard;
                     UIGamePlayPage.ClearContent();
                     Credential.SaveBingoHasRandom(User.UserAndServerBoard.Round.id, 1);
                     UIGamePlayPage.SetBoard(User.UserAndServerBoard.Board.data.data);

@@ -76,8 +76,7 @@ public class UIGamePage : Page {
 
     public void Clear() {
         foreach (Transform child in contentObj.transform) {
-            var go = child.gameObject;
-            UnityEngine.Object.Destroy(go);
+            Destroy(child.gameObject);
         }
 
         items.Clear();

@@ -102,8 +102,6 @@ public class UIGamePlayPage : Page {
     }
 
     public void SetUI() {
-        int number = 1;
-        
         JulietLogger.Info("TAG", Util.GetColorIndex(User.UserAndServerBoard.Round.color).ToString());
 
         board.sprite = boardSprites[Util.GetColorIndex(User.UserAndServerBoard.Round.color)];
@@ -192,7 +190,7 @@ public class UIGamePlayPage : Page {
             t = elapsedTime / time;
             t = 1 - Mathf.Cos(t * Mathf.PI * 0.5f);
 
-            mat.SetFloat("_ShineLocation", (Mathf.Lerp(0, 0.5f, t)));
+            mat.SetFloat("_ShineLocation", Mathf.Lerp(0, 0.5f, t));
             mat.SetFloat("_ShineWidth", Mathf.Lerp(0, 0.5f, t));
             elapsedTime += Time.deltaTime;
             yield return null;
@@ -205,7 +203,7 @@ public class UIGamePlayPage : Page {
             // Use Mathf.Sin to translate the linear value to a sinusoidal one.
             t = Mathf.Sin(t * Mathf.PI * 0.5f);
 
-            mat.SetFloat("_ShineLocation", (Mathf.Lerp(0.5f, 1f, t)));
+            mat.SetFloat("_ShineLocation", Mathf.Lerp(0.5f, 1f, t));
             mat.SetFloat("_ShineWidth", Mathf.Lerp(0.5f, 0, t));
             elapsedTime += Time.deltaTime;
             yield return null;

@@ -26,8 +26,7 @@ public class UIHistoryPage : Page {
 
     public void Clear() {
         foreach (Transform child in content.transform) {
-            var go = child.gameObject;
-            UnityEngine.Object.Destroy(go);
+            Destroy(child.gameObject);
         }
     }
 

@@ -74,8 +74,7 @@ public class ItemCodeHistoryCell : MonoBehaviour, IComparable<ItemCodeHistoryCel
         string[] strList = date.Split(' ');// [2021-08-29, 22:18:30]
         string[] strDate = strList[0].Split('-');// [2021, 08, 29]
         string[] strT = strList[1].Split(':');// [22, 18, 30]
-        string txt = String.Format("วันที่ {0}/{1}/{2} เวลา {3}:{4} น.", strDate[2], strDate[1], strDate[0], strT[0], strT[1]);
-        return txt;
+        return String.Format("วันที่ {0}/{1}/{2} เวลา {3}:{4} น.", strDate[2], strDate[1], strDate[0], strT[0], strT[1]);
     }
 
     public void OpenThisItemRedeem()

@@ -36,7 +36,7 @@ public class UIRoundPage : Page
         if (!string.IsNullOrEmpty(round.endDate))
             return;
         DateTime date = DateTime.ParseExact(round.startDate, "yyyy'-'MM'-'dd'T'HH':'mm':'ss.FFFFFFFK", null);
-        GameObject newEventItem = (GameObject)Util.AddChild(contentCreatedBoard, eventItemPrefab);
+        GameObject newEventItem = Util.AddChild(contentCreatedBoard, eventItemPrefab);
         UIEventItem itemRound = newEventItem.GetComponent<UIEventItem>();
         itemRound.SetContent(round, date);
         itemCreatedBoard.Add(itemRound);
@@ -62,7 +62,7 @@ public class UIRoundPage : Page
         if (!string.IsNullOrEmpty(round.endDate))
             return;
         DateTime date = DateTime.ParseExact(round.startDate, "yyyy'-'MM'-'dd'T'HH':'mm':'ss.FFFFFFFK", null);
-        GameObject newEventItem = (GameObject)Util.AddChild(content, eventItemPrefab);
+        GameObject newEventItem = Util.AddChild(content, eventItemPrefab);
         UIEventItem itemRound = newEventItem.GetComponent<UIEventItem>();
         itemRound.SetContent(round, date);
         items.Add(itemRound);
