@@ -335,9 +335,9 @@ public class GameAPI : MonoBehaviour, IRequest, IResponseSuccess, IResponseFail
     public async Task<ResponseRandomItemCode> RedeemItemCode(string exeId, int game)
     {
         var url = string.Format(_route.ReadUrl(APIPath.RedeemItemCode), exeId);
-        var json = new RequestItemCode{ gameId = game };
-        var JsonData = JsonUtility.ToJson(json);
-        var response = await _api.RequestPost(url, JsonData);
+        var request = new RequestItemCode{ gameId = game };
+        var json = JsonUtility.ToJson(request);
+        var response = await _api.RequestPost(url, json);
         ResponseRandomItemCode responseRandomItemCode = null;
         if (response.StatusCode == HttpStatusCode.OK)
         {

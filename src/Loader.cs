@@ -16,18 +16,18 @@ public class Loader : MonoBehaviour
         Http = 1
     }
 
-    public void Load(RequestTypeEnum loadderActionEnum, string url, System.Action<Texture> callback)
+    public void Load(RequestTypeEnum requestType, string url, System.Action<Texture> callback)
     {
-        StartCoroutine(StartLoadTexture(loadderActionEnum, url, callback));
+        StartCoroutine(StartLoadTexture(requestType, url, callback));
     }
-    public void Load(RequestTypeEnum loadderActionEnum, string url, System.Action<string> callback)
+    public void Load(RequestTypeEnum requestType, string url, System.Action<string> callback)
     {
-        StartCoroutine(StartLoadFile(loadderActionEnum, url, callback));
+        StartCoroutine(StartLoadFile(requestType, url, callback));
     }
 
-    private IEnumerator StartLoadTexture(RequestTypeEnum loadderActionEnum, string url, System.Action<Texture> callback)
+    private IEnumerator StartLoadTexture(RequestTypeEnum requestType, string url, System.Action<Texture> callback)
     {
-        switch (loadderActionEnum)
+        switch (requestType)
         {
             case RequestTypeEnum.Local:
                 // Resources.Load takes a path relative to a Resources folder, without the file
@@ -60,9 +60,9 @@ public class Loader : MonoBehaviour
         }
     }
 
-    private IEnumerator StartLoadFile(RequestTypeEnum loadderActionEnum, string url, System.Action<string> callback)
+    private IEnumerator StartLoadFile(RequestTypeEnum requestType, string url, System.Action<string> callback)
     {
-        switch (loadderActionEnum)
+        switch (requestType)
         {
             case RequestTypeEnum.Local:
                 TextAsset data = Resources.Load<TextAsset>(url);

@@ -860,8 +860,8 @@ public class UIController : PageController, IListener
                             }
 
 
-                            int hasSelectedGame1 = Credential.GetBingoHasSelectedGame(User.UserAndServerBoard.Round.id);
-                            if (hasSelectedGame1 == 1)
+                            int hasSelectedGame = Credential.GetBingoHasSelectedGame(User.UserAndServerBoard.Round.id);
+                            if (hasSelectedGame == 1)
                             {
                                 StartGameUWR();
                                 return;

@@ -22,14 +22,14 @@ public class UIHistoryItem : MonoBehaviour {
         }
 
 
-        DateTime test = DateTime.ParseExact(history.date, "yyyy'-'MM'-'dd'T'HH':'mm':'ss.FFFFFFFK", null);
-        var day = String.Format("{0:00}", test.Day);
-        var hour = String.Format("{0:00}", test.Hour);
-        var min = String.Format("{0:00}", test.Minute);
+        DateTime date = DateTime.ParseExact(history.date, "yyyy'-'MM'-'dd'T'HH':'mm':'ss.FFFFFFFK", null);
+        var day = String.Format("{0:00}", date.Day);
+        var hour = String.Format("{0:00}", date.Hour);
+        var min = String.Format("{0:00}", date.Minute);
 
         title.text = Util.GetTitleColor(history.round.color);
         title.color = Util.HexToColor(history.round.color);
-        round.text = "วันที่ " + day + "/" + Util.DateTH[test.Month - 1] + "/" + (test.Year + 543) + " เวลา " + hour +
+        round.text = "วันที่ " + day + "/" + Util.DateTH[date.Month - 1] + "/" + (date.Year + 543) + " เวลา " + hour +
                      ":" + min + " น.";
         num.text = "รอบ " + count;
     }

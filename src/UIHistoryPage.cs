@@ -45,15 +45,15 @@ public class UIHistoryPage : Page {
                     ResponseGameDetails responseGameDetails = JsonUtility.FromJson<ResponseGameDetails>(reponse);
                     var gameDetailsUrl = responseGameDetails.data.banner_url;
 
-                    var dates = System.DateTime.ParseExact(history.date,
+                    var date = System.DateTime.ParseExact(history.date,
                         "yyyy'-'MM'-'dd'T'HH':'mm':'ss.FFFFFFFK", null);
-                    var day = String.Format("{0:00}", dates.Day);
-                    var hour = String.Format("{0:00}", dates.Hour);
-                    var min = String.Format("{0:00}", dates.Minute);
-                    var dat =  "รอบวันที่ " + day + "/" + Util.DateTH[dates.Month - 1] + "/" +
-                               (dates.Year + 543) + " เวลา " + hour + ":" + min +
+                    var day = String.Format("{0:00}", date.Day);
+                    var hour = String.Format("{0:00}", date.Hour);
+                    var min = String.Format("{0:00}", date.Minute);
+                    var roundDate =  "รอบวันที่ " + day + "/" + Util.DateTH[date.Month - 1] + "/" +
+                               (date.Year + 543) + " เวลา " + hour + ":" + min +
                                " น.";
-                    round_lb.text = dat;
+                    round_lb.text = roundDate;
                     StartCoroutine(LoadImage(gameDetailsUrl));
                     bgBoard.gameObject.SetActive(true);
                     
