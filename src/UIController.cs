@@ -1341,7 +1341,7 @@ public class UIController : PageController, IListener
     private bool CheckPlayerPrefsReceiveStampReward()
     {
         string dateString = string.Format("{0:yyyyMMdd}", DateTime.Now);
-        string EXEIDCACHETIME = Credential.EXEID + "RecieveStampReward";
+        string EXEIDCACHETIME = Credential.EXEID + ShareVariable.RECEIVE_STAMP_REWARD;
         string cachetime = PlayerPrefs.GetString(EXEIDCACHETIME);
 
         return (cachetime == dateString);
@@ -1394,7 +1394,7 @@ public class UIController : PageController, IListener
                     UIOpenReward.OpenReward(responseGachapon.data.itemcode);
                     // remember the date the stamp reward was received in PlayerPrefs
                     string dateString = string.Format("{0:yyyyMMdd}", DateTime.Now);
-                    string EXEIDCACHETIME = Credential.EXEID + "RecieveStampReward";
+                    string EXEIDCACHETIME = Credential.EXEID + ShareVariable.RECEIVE_STAMP_REWARD;
                     PlayerPrefs.SetString(EXEIDCACHETIME, dateString);
 
                 }
