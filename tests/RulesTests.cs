@@ -1,5 +1,5 @@
 /*
- * The rules the jobs rest on: the saved profile and its expiry, the per-round bingo flags, and the
+ * The rules the app rests on: the saved profile and its expiry, the per-round bingo flags, and the
  * diamond and answer rules.
  */
 using System;

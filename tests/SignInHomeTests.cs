@@ -234,7 +234,7 @@ public class SignInHomeTests : AppTest
         Assert.True(WaitFor(() => PageName == "UILoginPage"));
     }
 
-    // ---- the rules these jobs rest on ----
+    // ---- the rules sign-in and home rest on ----
 
     [Fact]
     public void DraggedSlideshowSnapsToTheNearestSlideAndGoesOn()
