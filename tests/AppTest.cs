@@ -103,12 +103,21 @@ public abstract class AppTest : IDisposable
         return Scene.Find(path).GetComponent<Text>();
     }
 
-    protected static void SignIn(string exeId = "1001", string password = "pass1001")
+    /// <summary>The name of the sprite the image at path shows.</summary>
+    protected static string Sprite(string path) => Scene.Find(path).GetComponent<Image>().sprite.name;
+
+    /// <summary>Types the EXE ID and password and taps the login button.</summary>
+    protected static void LogIn(string exeId, string password)
     {
-        Assert.True(WaitFor(() => PageName == "UILoginPage" && !Scene.IsShown(UI.popup)));
         Scene.TypeText("Canvas/UILoginPage/Username", exeId);
         Scene.TypeText("Canvas/UILoginPage/Password", password);
         Tap("Canvas/UILoginPage/LoginButton");
+    }
+
+    protected static void SignIn(string exeId = "1001", string password = "pass1001")
+    {
+        Assert.True(WaitFor(() => PageName == "UILoginPage" && !Scene.IsShown(UI.popup)));
+        LogIn(exeId, password);
         Assert.True(WaitFor(() => PageName == "UIHomePage" && Credential.BOOTHLIST.Count > 0), "home not reached");
     }
 

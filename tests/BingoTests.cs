@@ -60,8 +60,6 @@ public class BingoTests : AppTest
         }).ToList();
     }
 
-    static string Sprite(string path) => Scene.Find(path).GetComponent<Image>().sprite.name;
-
     static void Draw(int number, int round = 1)
     {
         Operator("/admin/rounds/" + round + "/draw?number=" + number);

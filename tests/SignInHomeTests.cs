@@ -4,7 +4,6 @@
  */
 using System;
 using System.Globalization;
-using System.IO;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -22,37 +21,12 @@ public class SignInHomeTests : AppTest
 
     static Color Dot(int n) => Scene.Find("Canvas/UIHomePage/Slideshow/Dots/Dot(Clone)[" + n + "]").GetComponent<Image>().color;
 
-    static void LogIn(string exeId, string password)
-    {
-        Scene.TypeText("Canvas/UILoginPage/Username", exeId);
-        Scene.TypeText("Canvas/UILoginPage/Password", password);
-        Tap("Canvas/UILoginPage/LoginButton");
-    }
-
     static void AssertAlert(string text)
     {
         Assert.True(WaitFor(() => PopupText != null));
         Assert.Equal(text, PopupText);
         Confirm();
         Assert.True(WaitFor(() => PageName == "UILoginPage" && Shown(UI.UILoginPage) && PopupText == null));
-    }
-
-    /// <summary>What the screen shows once the button's handler (queued through Loom) opened a URL.</summary>
-    static string OpenedBy(string path)
-    {
-        var original = Console.Out;
-        var writer = new StringWriter();
-        Console.SetOut(writer);
-        try
-        {
-            Tap(path);
-            WaitFor(() => writer.ToString().Contains("OpenURL"), 3);
-        }
-        finally
-        {
-            Console.SetOut(original);
-        }
-        return writer.ToString();
     }
 
     [Fact]
@@ -205,11 +179,11 @@ public class SignInHomeTests : AppTest
     {
         StartApp();
         Assert.True(WaitFor(() => PageName == "UILoginPage"));
-        Assert.Contains("OpenURL https://accounts.portal.example/site/register", OpenedBy("Canvas/UILoginPage/SignupButton"));
-        Assert.Contains("OpenURL https://accounts.portal.example/site/forgotpassword", OpenedBy("Canvas/UILoginPage/ForgotPasswordButton"));
+        Assert.Contains("OpenURL https://accounts.portal.example/site/register", Printed(() => Tap("Canvas/UILoginPage/SignupButton"), "OpenURL"));
+        Assert.Contains("OpenURL https://accounts.portal.example/site/forgotpassword", Printed(() => Tap("Canvas/UILoginPage/ForgotPasswordButton"), "OpenURL"));
         SignIn();
-        Assert.Contains("OpenURL https://www.howto.example/", OpenedBy("Canvas/UIHomePage/HowToButton"));
-        Assert.Contains("OpenURL http://www.google.co.th", OpenedBy("Canvas/UIHomePage/TopupButton"));
+        Assert.Contains("OpenURL https://www.howto.example/", Printed(() => Tap("Canvas/UIHomePage/HowToButton"), "OpenURL"));
+        Assert.Contains("OpenURL http://www.google.co.th", Printed(() => Tap("Canvas/UIHomePage/TopupButton"), "OpenURL"));
     }
 
     [Fact]

@@ -29,8 +29,6 @@ public class StampTests : AppTest
         File.Delete(file);
     }
 
-    static string Sprite(string path) => Scene.Find(path).GetComponent<Image>().sprite.name;
-
     static void OpenStampCard()
     {
         Tap("Canvas/UIHomePage/StampEvent/StampBanner");
